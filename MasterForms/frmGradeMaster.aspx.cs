@@ -755,9 +755,8 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                     }
                     clsFunction objFunction = new clsFunction();
                     DateTime now = DateTime.Now;
-                    // This uses a 12-hour clock with no AM/PM marker. For example, 2:05 in the
-                    // afternoon and 2:05 in the morning both produce "02:05".
-                    string strDate = now.ToString("MM/dd/yy hh:mm");
+                    // This uses the 24-hour clock, so 2:05 in the afternoon is "14:05".
+                    string strDate = now.ToString("MM/dd/yy HH:mm");
                     // The audit record is written only after the procedure reports success. Other
                     // result codes leave the audit trail untouched.
                     objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate, 
@@ -842,7 +841,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                     }
                     clsFunction objFunction = new clsFunction();
                     DateTime now = DateTime.Now;
-                    string strDate = now.ToString("MM/dd/yy hh:mm");
+                    string strDate = now.ToString("MM/dd/yy HH:mm");
                     objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate,
                         Convert.ToInt32(clsFunction.eActionCategory.EditGrade),
                         newGradeid, stroperation, Convert.ToInt32(clsFunction.eActionComment.GradeEdited), "Received");
@@ -909,7 +908,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             int iIndex = Convert.ToInt32(e.CommandArgument);
             ViewState["GradeID"] = Convert.ToString(iIndex);
             ViewState["SpecID"] = Convert.ToString(iID);
-            
+            GetGradeDetails(iIndex);
             // The link button's text is the grade code, which the detail queries use as a key
             // alongside the specification.
             BindGradeDetails(iID, ThisButton.Text);
@@ -968,9 +967,8 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
 
                 txteditGrade.Text = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["GradeCode"]).Trim();
                 txteditGradeDescription.Text = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["GradeDescription"]).Trim();
-                // The key written here is "SepcID", which is a separate entry from
-                // ViewState["SpecID"] that fnEditGrade reads.
-                ViewState["SepcID"] = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["SpecID"]).Trim();
+                // fnEditGrade saves the picked test types under this specification.
+                ViewState["SpecID"] = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["SpecID"]).Trim();
                 updatepnlGradeInfo.Update();
             }
         }
@@ -1042,7 +1040,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                         }
                         clsFunction objFunction = new clsFunction();
                         DateTime now = DateTime.Now;
-                        string strDate = now.ToString("MM/dd/yy hh:mm");
+                        string strDate = now.ToString("MM/dd/yy HH:mm");
                         // Each deleted grade gets its own audit record. A row that fails adds
                         // nothing to the audit trail.
                         objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate,
@@ -1228,7 +1226,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                             }
                             clsFunction objFunction = new clsFunction();
                             DateTime now = DateTime.Now;
-                            string strDate = now.ToString("MM/dd/yy hh:mm");
+                            string strDate = now.ToString("MM/dd/yy HH:mm");
                             objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate,
                                 Convert.ToInt32(clsFunction.eActionCategory.Grade),
                                 newGradeid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NewGradeCreated), "Received");
