@@ -15,7 +15,7 @@ for pid in "$RUN_DIR"/*.pid; do [ -f "$pid" ] && kill "$(cat "$pid")" 2>/dev/nul
 sleep 1
 rm -rf "$RUN_DIR" && mkdir -p "$RUN_DIR"
 
-mariadb-install-db --datadir="$RUN_DIR/mysql" --user=root --auth-root-authentication-method=socket >"$RUN_DIR/mariadb-install.log"
+mariadb-install-db --datadir="$RUN_DIR/mysql" --user=root --auth-root-authentication-method=socket >"$RUN_DIR/mariadb-install.log" 2>&1
 setsid mariadbd --datadir="$RUN_DIR/mysql" --socket="$RUN_DIR/mysqld.sock" --pid-file="$RUN_DIR/mariadbd.pid" \
     --bind-address=127.0.0.1 --port=3306 --user=root >"$RUN_DIR/mariadbd.log" 2>&1 &
 for i in $(seq 60); do [ -S "$RUN_DIR/mysqld.sock" ] && break; sleep 0.5; done
