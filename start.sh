@@ -6,7 +6,8 @@ set -euo pipefail
 SITE=$(cd "$(dirname "$0")" && pwd)
 RUN_DIR=${RUN_DIR:-/tmp/grademaster}
 
-if ! command -v fastcgi-mono-server4 mariadbd nginx >/dev/null || ! command -v mcs >/dev/null; then
+for cmd in fastcgi-mono-server4 mariadbd nginx mcs; do command -v $cmd >/dev/null || missing=1; done
+if [ -n "${missing:-}" ]; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete mono-fastcgi-server4 nginx-light mariadb-server
 fi
