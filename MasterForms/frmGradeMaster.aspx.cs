@@ -14,11 +14,9 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     string stroperation = "";
     protected void Page_Load(object sender, EventArgs e)
     {
-
-        {
-            // An empty session means no login state at all, so the user is sent to the login page
-            // before anything else runs.
-            if (Session.Count == 0)
+        // An empty session means no login state at all, so the user is sent to the login page
+        // before anything else runs.
+        if (Session.Count == 0)
         {
             Response.Redirect("~/frmLogin.aspx");
         }
@@ -28,31 +26,30 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         {
             Response.Redirect("~/frmLogin.aspx");
         }
-            // The lists, grids and drop-downs below are filled only on the first request; on
-            // postbacks they are restored from view state instead.
-            if (!Page.IsPostBack)
-            {
-                // The selected-test-type list lives in Session["GradeTestType"]. Clearing it here
-                // stops selections left over from an earlier visit from showing up again.
-                dttest.Rows.Clear();
-                Session["GradeTestType"] = null;
-                // This must be set before anything reads sortOrder, because its getter calls
-                // ToString on the view-state entry.
-                ViewState["sortOrder"] = "";
-                // The first bind passes an empty sort expression, so the rows come back in the
-                // order the procedure returns them.
-                BindGradeData("", "");
-                ViewState["GradeID"] = "";
-                FillAddTestCategory();
-                FillEditTestCategory();
-                FillAddTestType();
-                FillEditTestType();
-                FillSpecification();
-                FillAddSpecification();
-                FillEditSpecification();
-                BindTestCategoryForNewGrade();
-                BindTestTypeForNewGrade();
-            }
+        // The lists, grids and drop-downs below are filled only on the first request; on
+        // postbacks they are restored from view state instead.
+        if (!Page.IsPostBack)
+        {
+            // The selected-test-type list lives in Session["GradeTestType"]. Clearing it here
+            // stops selections left over from an earlier visit from showing up again.
+            dttest.Rows.Clear();
+            Session["GradeTestType"] = null;
+            // This must be set before anything reads sortOrder, because its getter calls
+            // ToString on the view-state entry.
+            ViewState["sortOrder"] = "";
+            // The first bind passes an empty sort expression, so the rows come back in the
+            // order the procedure returns them.
+            BindGradeData("", "");
+            ViewState["GradeID"] = "";
+            FillAddTestCategory();
+            FillEditTestCategory();
+            FillAddTestType();
+            FillEditTestType();
+            FillSpecification();
+            FillAddSpecification();
+            FillEditSpecification();
+            BindTestCategoryForNewGrade();
+            BindTestTypeForNewGrade();
         }
     }
 
