@@ -731,7 +731,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                 dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
                 dbobj.dbManager.AddParameters(2, "@SpecID", Convert.ToInt32(ddladdSpec.SelectedValue), ParameterDirection.Input);
                 dbobj.dbManager.AddParameters(3, "@TestTypeID", Convert.ToInt32(ddladdtesttype.SelectedValue), ParameterDirection.Input);
-                dbobj.dbManager.AddParameters(4, "@GradeCode", Convert.ToString(txtGradeCode.Text), ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(4, "@GradeCode", txtGradeCode.Text, ParameterDirection.Input);
                 dbobj.dbManager.AddParameters(5, "@GradeDescription", txtGradeDesc.Text, ParameterDirection.Input);
                 dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
                 dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
@@ -741,11 +741,11 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                 // calls above must not change.
                 if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
                     {
-                        newGradeid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()));
+                        newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
                     }
-                    if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
 
@@ -827,11 +827,11 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                 string strMsg = string.Empty;
                 if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
                     {
-                        newGradeid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()));
+                        newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
                     }
-                    if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
 
@@ -895,7 +895,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         int iID = 0;
         GridViewRow gvr = ((Control)e.CommandSource).NamingContainer as GridViewRow;
-        if (e.CommandName.ToString().Trim() == "View")
+        if (e.CommandName.Trim() == "View")
         {
             LinkButton ThisButton = (LinkButton)e.CommandSource;
             // Data key value 1 is taken as the specification ID. The command argument is stored as
@@ -1026,11 +1026,11 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                     dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbGradeMaster");
                     if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "0")
                     {
-                        if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")
+                        if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
                         {
-                            newGradeid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()));
+                            newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
                         }
-                        if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                        if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                         {
                             stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
 
@@ -1193,7 +1193,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             {
                 for (int k = 0; k < dttest.Rows.Count; k++)
                 {
-                    i = Convert.ToInt32(Convert.ToString(dttest.Rows[k]["TestTypeID"]));
+                    i = Convert.ToInt32(dttest.Rows[k]["TestTypeID"]);
                     // Nothing is saved unless a specification ID was stored by the grid's View
                     // command.
                     if (Convert.ToString(ViewState["SpecID"]) != "")
@@ -1204,7 +1204,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                         dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(2, "@SpecID", Convert.ToInt32(ViewState["SpecID"].ToString()), ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(3, "@TestTypeID", i, ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(4, "@GradeCode", Convert.ToString(txteditGrade.Text), ParameterDirection.Input);
+                        dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(5, "@GradeDescription", txteditGradeDescription.Text, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
                         dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
@@ -1212,11 +1212,11 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                         dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbGradeMaster");
                         if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "1")
                         {
-                            if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")
+                            if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
                             {
-                                newGradeid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()));
+                                newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
                             }
-                            if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                            if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                             {
                                 stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
 
@@ -1278,7 +1278,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         CheckBox ck = (CheckBox)sender;                              
         // The checkbox sits inside a cell inside a row, so Parent.Parent is the GridViewRow.
         // Convert.ToInt16 overflows for keys above 32767.
-        iCategoryId = Convert.ToInt16(gridGradeCategory.DataKeys[((GridViewRow)((CheckBox)sender).Parent.Parent).RowIndex].Value);
+        iCategoryId = Convert.ToInt16(gridGradeCategory.DataKeys[((GridViewRow)ck.Parent.Parent).RowIndex].Value);
         DataRow[] dr = null;
         
         if (Session["GradeTestType"] != null)
@@ -1361,7 +1361,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
         dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
         dbobj.dbManager.AddParameters(3, "@TestTypeID", iID, ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(4, "@GradeCode", Convert.ToString(txteditGrade.Text), ParameterDirection.Input);
+        dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
         dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
         dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
@@ -1420,11 +1420,11 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         int i = 0;
         DataTable dtGradeTesttype = new DataTable();
         CheckBox ck = (CheckBox)sender;
-        GridViewRow gvr = (GridViewRow)((CheckBox)sender).Parent.Parent;
+        GridViewRow gvr = (GridViewRow)ck.Parent.Parent;
         // Data key value 0 is the test type ID and value 1 is the category ID. Both go through
         // Int16, so values above 32767 overflow.
-        iTestTypeID = Convert.ToInt16(gridGradeTesstType.DataKeys[((GridViewRow)((CheckBox)sender).Parent.Parent).RowIndex].Values[0]);
-        CategoryID  = Convert.ToInt16(gridGradeTesstType.DataKeys[((GridViewRow)((CheckBox)sender).Parent.Parent).RowIndex].Values[1]);
+        iTestTypeID = Convert.ToInt16(gridGradeTesstType.DataKeys[gvr.RowIndex].Values[0]);
+        CategoryID = Convert.ToInt16(gridGradeTesstType.DataKeys[gvr.RowIndex].Values[1]);
         // The columns are defined only on a fresh table. dttest is a new field on every request,
         // so this block runs on each postback.
         if (dttest.Columns.Count == 0)
