@@ -62,7 +62,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         try
         {
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(8);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -73,7 +72,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(5, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
             // If the procedure returns no rows, the grid keeps its previous content rather than
             // being cleared.
             if (dsTestCategory.Tables.Count != 0 && dsTestCategory.Tables[0].Rows.Count > 0)
@@ -102,7 +101,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         try
         {
-            DataSet dsTestType = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -114,7 +112,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
             if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count > 0)
             {
 
@@ -146,7 +144,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddladdtesttype.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -158,7 +155,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -201,7 +198,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddledittesttype.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -213,7 +209,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -252,7 +248,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         try
         {
-            DataSet dsSpecification = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -262,7 +257,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(4, "@ResultId", 0, ParameterDirection.Output);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
+            DataSet dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
             if (dsSpecification.Tables.Count != 0)
             {
                 if (dsSpecification.Tables[0].Rows.Count > 0)
@@ -297,7 +292,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddladdSpec.Items.Clear();
-            DataSet dsSpecification = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -307,7 +301,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(4, "@ResultId", 0, ParameterDirection.Output);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
+            DataSet dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
             if (dsSpecification.Tables.Count != 0)
             {
                 if (dsSpecification.Tables[0].Rows.Count > 0)
@@ -346,7 +340,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddleditspec.Items.Clear();
-            DataSet dsSpecification = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -356,7 +349,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(4, "@ResultId", 0, ParameterDirection.Output);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
+            DataSet dsSpecification = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSpecification");
             if (dsSpecification.Tables.Count != 0)
             {
                 if (dsSpecification.Tables[0].Rows.Count > 0)
@@ -395,7 +388,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddladdtestCategory.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(8);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -406,7 +398,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(5, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -446,7 +438,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         try
         {
             ddledittestcategory.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(8);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -457,7 +448,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(5, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(6, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestCategory");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -525,7 +516,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             // nothing, no stale rows remain bound.
             gdvGrades.DataSource = null;
             gdvGrades.DataBind();
-            DataSet dsTestType = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -537,19 +527,13 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
             if (dsTestType.Tables.Count != 0)
             {
                 if (dsTestType.Tables[0].Rows.Count > 0)
                 {
 
-                    string filterExpression = "";
-                    DataView dvGrade = new DataView();
-                    dvGrade = dsTestType.Tables[0].DefaultView;
-                    if (filterExpression != "")
-                    {
-                        dvGrade.RowFilter = filterExpression;
-                    }
+                    DataView dvGrade = dsTestType.Tables[0].DefaultView;
                     if (sortExp != string.Empty)
                     {
                         // This forms a DataView sort clause such as "GradeCode desc". sortExp
@@ -599,7 +583,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         {
             gdvGrades.DataSource = null;
             gdvGrades.DataBind();
-            DataSet dsTestType = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 2, ParameterDirection.Input);
@@ -611,19 +594,18 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
             if (dsTestType.Tables.Count != 0)
             {
                 if (dsTestType.Tables[0].Rows.Count > 0)
                 {
                     string filterExpression = "";
-                    DataView dvGrade = new DataView();
-                    dvGrade = dsTestType.Tables[0].DefaultView;
+                    DataView dvGrade = dsTestType.Tables[0].DefaultView;
                     // Index 0 is the "Select" placeholder, so a filter is built only for a real
                     // specification. For example, value 7 gives the filter "SpecID=7".
                     if (ddlSpecification.SelectedIndex > 0)
                     {
-                        filterExpression = "SpecID=" + ddlSpecification.SelectedValue + "";
+                        filterExpression = "SpecID=" + ddlSpecification.SelectedValue;
                     }
                     if (filterExpression != "")
                     {
@@ -681,7 +663,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         try
         {
-            DataSet dsTestType = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 3, ParameterDirection.Input);
@@ -693,7 +674,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
             if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count != 0)
             {
                 txtUpdateGradeCode.Text = Convert.ToString(dsTestType.Tables[0].Rows[0]["GradeCode"]).Trim();
@@ -932,8 +913,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsGradecategory = new DataSet();
-            dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
             // The connection is closed between the two queries because the second query opens it
             // again.
             dbobj.dbManager.Close();
@@ -957,8 +937,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsGradecategory = new DataSet();
-            dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
             if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count != 0)
             {
 
@@ -1095,7 +1074,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         if (ddladdtestCategory.SelectedIndex > 0 && ddladdtestCategory.SelectedValue != "Select")
         {
             ddladdtesttype.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
@@ -1107,7 +1085,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -1137,7 +1115,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         if (ddledittestcategory.SelectedIndex > 0 && ddledittestcategory.SelectedValue != "Select")
         {
             ddledittesttype.Items.Clear();
-            DataSet dsTestCategory = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(9);
             dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
@@ -1149,7 +1126,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
             if (dsTestCategory.Tables.Count != 0)
             {
                 if (dsTestCategory.Tables[0].Rows.Count > 0)
@@ -1304,7 +1281,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                     {
                         // Each pass runs the same Select, so dr ends up holding every row whose
                         // TestCatID differs from the unticked category.
-                        dr = dttest.Select("TestCatID <>" + iCategoryId + "");
+                        dr = dttest.Select("TestCatID <>" + iCategoryId);
                     }
                 }               
             }
@@ -1354,7 +1331,6 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             return;
         int iID = 0;
         iID = int.Parse(gridGradeCategory.DataKeys[gvr.RowIndex].Value.ToString());
-        DataSet dsGradecategory = new DataSet();
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(9);
         dbobj.dbManager.AddParameters(0, "@flag", 18, ParameterDirection.Input);
@@ -1366,7 +1342,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-        dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+        DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
         if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count > 0)
         {
             gridGradeTesstType.DataSource = dsGradecategory;
