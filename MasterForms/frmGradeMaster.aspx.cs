@@ -155,12 +155,12 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestCategory.Tables.Count != 0)
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            if (dsTestType.Tables.Count != 0)
             {
-                if (dsTestCategory.Tables[0].Rows.Count > 0)
+                if (dsTestType.Tables[0].Rows.Count > 0)
                 {
-                    ddladdtesttype.DataSource = dsTestCategory.Tables[0];
+                    ddladdtesttype.DataSource = dsTestType.Tables[0];
                     ddladdtesttype.DataTextField = "TestTypeNm";
                     ddladdtesttype.DataValueField = "TestTypeId";
                     ddladdtesttype.DataBind();
@@ -209,12 +209,12 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestCategory.Tables.Count != 0)
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            if (dsTestType.Tables.Count != 0)
             {
-                if (dsTestCategory.Tables[0].Rows.Count > 0)
+                if (dsTestType.Tables[0].Rows.Count > 0)
                 {
-                    ddledittesttype.DataSource = dsTestCategory.Tables[0];
+                    ddledittesttype.DataSource = dsTestType.Tables[0];
                     ddledittesttype.DataTextField = "TestTypeNm";
                     ddledittesttype.DataValueField = "TestTypeId";
                     ddledittesttype.DataBind();
@@ -527,13 +527,13 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            if (dsTestType.Tables.Count != 0)
+            DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            if (dsGrade.Tables.Count != 0)
             {
-                if (dsTestType.Tables[0].Rows.Count > 0)
+                if (dsGrade.Tables[0].Rows.Count > 0)
                 {
 
-                    DataView dvGrade = dsTestType.Tables[0].DefaultView;
+                    DataView dvGrade = dsGrade.Tables[0].DefaultView;
                     if (sortExp != string.Empty)
                     {
                         // This forms a DataView sort clause such as "GradeCode desc". sortExp
@@ -594,13 +594,13 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            if (dsTestType.Tables.Count != 0)
+            DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            if (dsGrade.Tables.Count != 0)
             {
-                if (dsTestType.Tables[0].Rows.Count > 0)
+                if (dsGrade.Tables[0].Rows.Count > 0)
                 {
                     string filterExpression = "";
-                    DataView dvGrade = dsTestType.Tables[0].DefaultView;
+                    DataView dvGrade = dsGrade.Tables[0].DefaultView;
                     // Index 0 is the "Select" placeholder, so a filter is built only for a real
                     // specification. For example, value 7 gives the filter "SpecID=7".
                     if (ddlSpecification.SelectedIndex > 0)
@@ -674,16 +674,16 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count != 0)
+            DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            if (dsGrade.Tables.Count != 0 && dsGrade.Tables[0].Rows.Count != 0)
             {
-                txtUpdateGradeCode.Text = Convert.ToString(dsTestType.Tables[0].Rows[0]["GradeCode"]).Trim();
-                txtUpdateGradeDesc.Text = Convert.ToString(dsTestType.Tables[0].Rows[0]["GradeDescription"]).Trim();
+                txtUpdateGradeCode.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeCode"]).Trim();
+                txtUpdateGradeDesc.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeDescription"]).Trim();
                 // Setting SelectedValue to an ID that is not in the list throws. The catch below
                 // then swallows it, so the remaining fields are left unset.
-                ddleditspec.SelectedValue = Convert.ToString(dsTestType.Tables[0].Rows[0]["SpecID"]).Trim();
-                ddledittestcategory.SelectedValue = Convert.ToString(dsTestType.Tables[0].Rows[0]["TestCatID"]).Trim();
-                ddledittesttype.SelectedValue = Convert.ToString(dsTestType.Tables[0].Rows[0]["TestTypeID"]).Trim();
+                ddleditspec.SelectedValue = Convert.ToString(dsGrade.Tables[0].Rows[0]["SpecID"]).Trim();
+                ddledittestcategory.SelectedValue = Convert.ToString(dsGrade.Tables[0].Rows[0]["TestCatID"]).Trim();
+                ddledittesttype.SelectedValue = Convert.ToString(dsGrade.Tables[0].Rows[0]["TestTypeID"]).Trim();
                 upUpdateGrade.Update();
             }
         }
@@ -874,22 +874,22 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     /// </summary>
     protected void gdvGrades_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        int iID = 0;
+        int iSpecID = 0;
         GridViewRow gvr = ((Control)e.CommandSource).NamingContainer as GridViewRow;
         if (e.CommandName.Trim() == "View")
         {
             LinkButton ThisButton = (LinkButton)e.CommandSource;
             // Data key value 1 is taken as the specification ID. The command argument is stored as
             // the grade ID. This depends on the order of DataKeyNames in the markup.
-            iID = int.Parse(gdvGrades.DataKeys[gvr.RowIndex].Values[1].ToString());
+            iSpecID = int.Parse(gdvGrades.DataKeys[gvr.RowIndex].Values[1].ToString());
             
-            int iIndex = Convert.ToInt32(e.CommandArgument);
-            ViewState["GradeID"] = Convert.ToString(iIndex);
-            ViewState["SpecID"] = Convert.ToString(iID);
-            GetGradeDetails(iIndex);
+            int iGradeID = Convert.ToInt32(e.CommandArgument);
+            ViewState["GradeID"] = Convert.ToString(iGradeID);
+            ViewState["SpecID"] = Convert.ToString(iSpecID);
+            GetGradeDetails(iGradeID);
             // The link button's text is the grade code, which the detail queries use as a key
             // alongside the specification.
-            BindGradeDetails(iID, ThisButton.Text);
+            BindGradeDetails(iSpecID, ThisButton.Text);
             mdlPopupUpdateGrade.Show();
         }
     }
@@ -937,14 +937,14 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count != 0)
+            DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            if (dsGrade.Tables.Count != 0 && dsGrade.Tables[0].Rows.Count != 0)
             {
 
-                txteditGrade.Text = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["GradeCode"]).Trim();
-                txteditGradeDescription.Text = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["GradeDescription"]).Trim();
+                txteditGrade.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeCode"]).Trim();
+                txteditGradeDescription.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeDescription"]).Trim();
                 // fnEditGrade saves the picked test types under this specification.
-                ViewState["SpecID"] = Convert.ToString(dsGradecategory.Tables[0].Rows[0]["SpecID"]).Trim();
+                ViewState["SpecID"] = Convert.ToString(dsGrade.Tables[0].Rows[0]["SpecID"]).Trim();
                 updatepnlGradeInfo.Update();
             }
         }
@@ -1085,12 +1085,12 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestCategory.Tables.Count != 0)
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            if (dsTestType.Tables.Count != 0)
             {
-                if (dsTestCategory.Tables[0].Rows.Count > 0)
+                if (dsTestType.Tables[0].Rows.Count > 0)
                 {
-                    ddladdtesttype.DataSource = dsTestCategory.Tables[0];
+                    ddladdtesttype.DataSource = dsTestType.Tables[0];
                     ddladdtesttype.DataTextField = "TestTypeNm";
                     ddladdtesttype.DataValueField = "TestTypeId";
                     ddladdtesttype.DataBind();
@@ -1126,12 +1126,12 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
             dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestCategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestCategory.Tables.Count != 0)
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+            if (dsTestType.Tables.Count != 0)
             {
-                if (dsTestCategory.Tables[0].Rows.Count > 0)
+                if (dsTestType.Tables[0].Rows.Count > 0)
                 {
-                    ddledittesttype.DataSource = dsTestCategory.Tables[0];
+                    ddledittesttype.DataSource = dsTestType.Tables[0];
                     ddledittesttype.DataTextField = "TestTypeNm";
                     ddledittesttype.DataValueField = "TestTypeId";
                     ddledittesttype.DataBind();
@@ -1162,7 +1162,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     {
         string strScript = string.Empty;
         string strMsg = string.Empty;
-        int i = 0;
+        int iTestTypeID = 0;
         if (Session["GradeTestType"] != null)
         {
             dttest = (DataTable)Session["GradeTestType"];
@@ -1170,7 +1170,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             {
                 for (int k = 0; k < dttest.Rows.Count; k++)
                 {
-                    i = Convert.ToInt32(dttest.Rows[k]["TestTypeID"]);
+                    iTestTypeID = Convert.ToInt32(dttest.Rows[k]["TestTypeID"]);
                     // Nothing is saved unless a specification ID was stored by the grid's View
                     // command.
                     if (Convert.ToString(ViewState["SpecID"]) != "")
@@ -1180,7 +1180,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                         dbobj.dbManager.AddParameters(0, "@flag", 1, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(2, "@SpecID", Convert.ToInt32(ViewState["SpecID"].ToString()), ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(3, "@TestTypeID", i, ParameterDirection.Input);
+                        dbobj.dbManager.AddParameters(3, "@TestTypeID", iTestTypeID, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(5, "@GradeDescription", txteditGradeDescription.Text, ParameterDirection.Input);
                         dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
@@ -1329,23 +1329,23 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
 
         if (gvr.RowIndex == -1)
             return;
-        int iID = 0;
-        iID = int.Parse(gridGradeCategory.DataKeys[gvr.RowIndex].Value.ToString());
+        int iCategoryID = 0;
+        iCategoryID = int.Parse(gridGradeCategory.DataKeys[gvr.RowIndex].Value.ToString());
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(9);
         dbobj.dbManager.AddParameters(0, "@flag", 18, ParameterDirection.Input);
         dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
         dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(3, "@TestTypeID", iID, ParameterDirection.Input);
+        dbobj.dbManager.AddParameters(3, "@TestTypeID", iCategoryID, ParameterDirection.Input);
         dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
         dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
         dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-        DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-        if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count > 0)
+        DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+        if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count > 0)
         {
-            gridGradeTesstType.DataSource = dsGradecategory;
+            gridGradeTesstType.DataSource = dsTestType;
             gridGradeTesstType.DataBind();
             gridGradeTesstType.Columns[2].Visible = false;
             updatepnlGradeInfo.Update();
