@@ -484,7 +484,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     /// Reading this property flips the stored direction and returns the new value. Each read counts
     /// as one toggle: starting from "", the first read gives "desc" and the next gives "asc".
     /// Repeated clicks on a column header therefore alternate. Any extra read in a code path,
-    /// including the rebinds after save, update, delete and paging, also flips it.
+    /// including the rebinds after save, update and delete, also flips it.
     /// </summary>
     public string sortOrder
     {
@@ -562,7 +562,8 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", "<script language=\"javascript\">" +
+                "alert('Records Could Not Be Loaded. '); " + "</script>", false);
         }
         finally
         {
@@ -647,7 +648,8 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", "<script language=\"javascript\">" +
+                "alert('Records Could Not Be Loaded. '); " + "</script>", false);
         }
         finally
         {
@@ -766,18 +768,20 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             // The form buttons are made visible again whatever the result of the save.
             btnCancel.Style.Add("Display", "");
             btnSaveGrade.Style.Add("Display", "");
-
+            // The input boxes are cleared unless the save throws, in which case the typed values
+            // stay for another try.
+            txtGradeCode.Text = string.Empty;
+            txtGradeDesc.Text = string.Empty;
         }
         catch (Exception ex)
         {
-
+            strMsg = "<script language=\"javascript\">" +
+                "alert('Record Not Saved. '); " + "</script>";
+            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", strMsg, false);
         }
         finally
         {
-            // The input boxes are cleared in finally, so the typed values are lost even when the
-            // save fails or is rejected.
-            txtGradeCode.Text = string.Empty;
-            txtGradeDesc.Text = string.Empty;
+            dbobj.dbManager.Dispose();
         }
     }
     /// <summary>
@@ -848,26 +852,29 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             }
             btnUpdateCancel.Style.Add("Display", "");
             btnUpdateGrade.Style.Add("Display", "");
+            // As with a save, the update fields are emptied unless the update throws.
+            txtUpdateGradeCode.Text = string.Empty;
+            txtUpdateGradeDesc.Text = string.Empty;
         }
         catch (Exception ex)
         {
-
+            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", "<script language=\"javascript\">" +
+                "alert('Record Not Updated. '); " + "</script>", false);
         }
         finally
         {
-            // As with a save, the update fields are emptied whatever the outcome.
-            txtUpdateGradeCode.Text = string.Empty;
-            txtUpdateGradeDesc.Text = string.Empty;
+            dbobj.dbManager.Dispose();
         }
     }
     /// <summary>
     /// The page index must be set before rebinding so that the new data source is shown at the
-    /// requested page.
+    /// requested page. The rows keep the specification filter and the last sort, in its current
+    /// direction.
     /// </summary>
     protected void gdvGrades_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         gdvGrades.PageIndex = e.NewPageIndex;
-        BindGradeData("", sortOrder);
+        BindConditionalData(Convert.ToString(ViewState["SortExp"]), ViewState["sortOrder"].ToString());
     }
     /// <summary>
     /// The View command opens the edit popup for the clicked grade row.
@@ -900,60 +907,68 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
     /// </summary>
     protected void BindGradeDetails(int specid, string gradecode)
     {
-        if (specid != 0)
+        try
         {
-            dbobj.dbManager.Open();
-            dbobj.dbManager.CreateParameters(9);
-            dbobj.dbManager.AddParameters(0, "@flag", 15, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(1, "@GradeID", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(2, "@SpecID", specid, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(3, "@TestTypeID", "0", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(4, "@GradeCode", gradecode, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            // The connection is closed between the two queries because the second query opens it
-            // again.
-            dbobj.dbManager.Close();
-            if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count > 0)
+            if (specid != 0)
             {
-                gridGradeCategory.DataSource = dsGradecategory;
-                gridGradeCategory.DataBind();
-                updatepnlGradeInfo.Update();
+                dbobj.dbManager.Open();
+                dbobj.dbManager.CreateParameters(9);
+                dbobj.dbManager.AddParameters(0, "@flag", 15, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(1, "@GradeID", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(2, "@SpecID", specid, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(3, "@TestTypeID", "0", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(4, "@GradeCode", gradecode, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+                DataSet dsGradecategory = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+                // The connection is closed between the two queries because the second query opens it
+                // again.
+                dbobj.dbManager.Close();
+                if (dsGradecategory.Tables.Count != 0 && dsGradecategory.Tables[0].Rows.Count > 0)
+                {
+                    gridGradeCategory.DataSource = dsGradecategory;
+                    gridGradeCategory.DataBind();
+                    updatepnlGradeInfo.Update();
+                }
+            }
+            if (specid != 0)
+            {
+                dbobj.dbManager.Open();
+                dbobj.dbManager.CreateParameters(9);
+                dbobj.dbManager.AddParameters(0, "@flag", 17, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(1, "@GradeID", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(3, "@TestTypeID", "0", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(4, "@GradeCode", gradecode, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+                DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+                if (dsGrade.Tables.Count != 0 && dsGrade.Tables[0].Rows.Count != 0)
+                {
+
+                    txteditGrade.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeCode"]).Trim();
+                    txteditGradeDescription.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeDescription"]).Trim();
+                    // fnEditGrade saves the picked test types under this specification.
+                    ViewState["SpecID"] = Convert.ToString(dsGrade.Tables[0].Rows[0]["SpecID"]).Trim();
+                    updatepnlGradeInfo.Update();
+                }
             }
         }
-        if (specid != 0)
+        finally
         {
-            dbobj.dbManager.Open();
-            dbobj.dbManager.CreateParameters(9);
-            dbobj.dbManager.AddParameters(0, "@flag", 17, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(1, "@GradeID", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(3, "@TestTypeID", "0", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(4, "@GradeCode", gradecode, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsGrade = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-            if (dsGrade.Tables.Count != 0 && dsGrade.Tables[0].Rows.Count != 0)
-            {
-
-                txteditGrade.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeCode"]).Trim();
-                txteditGradeDescription.Text = Convert.ToString(dsGrade.Tables[0].Rows[0]["GradeDescription"]).Trim();
-                // fnEditGrade saves the picked test types under this specification.
-                ViewState["SpecID"] = Convert.ToString(dsGrade.Tables[0].Rows[0]["SpecID"]).Trim();
-                updatepnlGradeInfo.Update();
-            }
+            dbobj.dbManager.Dispose();
         }
     }
     protected void gdvGrades_Sorting(object sender, GridViewSortEventArgs e)
     {
         // The header's sort expression is used with a toggled direction, so clicking the same
-        // column again reverses the order.
-        BindGradeData(e.SortExpression, sortOrder);
+        // column again reverses the order. Paging keeps the expression.
+        ViewState["SortExp"] = e.SortExpression;
+        BindConditionalData(e.SortExpression, sortOrder);
     }
     protected void gdvGrades_RowCreated(object sender, GridViewRowEventArgs e)
     {
@@ -1074,36 +1089,43 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         if (ddladdtestCategory.SelectedIndex > 0 && ddladdtestCategory.SelectedValue != "Select")
         {
             ddladdtesttype.Items.Clear();
-            dbobj.dbManager.Open();
-            dbobj.dbManager.CreateParameters(9);
-            dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(1, "@TestTypeId", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(2, "@TestCatID", Convert.ToInt32(ddladdtestCategory.SelectedValue), ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(3, "@TestTypeNm", "temp", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(4, "@TestTypeDescription", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(5, "@Observation", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestType.Tables.Count != 0)
+            try
             {
-                if (dsTestType.Tables[0].Rows.Count > 0)
+                dbobj.dbManager.Open();
+                dbobj.dbManager.CreateParameters(9);
+                dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(1, "@TestTypeId", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(2, "@TestCatID", Convert.ToInt32(ddladdtestCategory.SelectedValue), ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(3, "@TestTypeNm", "temp", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(4, "@TestTypeDescription", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(5, "@Observation", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+                DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+                if (dsTestType.Tables.Count != 0)
                 {
-                    ddladdtesttype.DataSource = dsTestType.Tables[0];
-                    ddladdtesttype.DataTextField = "TestTypeNm";
-                    ddladdtesttype.DataValueField = "TestTypeId";
-                    ddladdtesttype.DataBind();
-                    ddladdtesttype.Items.Insert(0, "Select");
+                    if (dsTestType.Tables[0].Rows.Count > 0)
+                    {
+                        ddladdtesttype.DataSource = dsTestType.Tables[0];
+                        ddladdtesttype.DataTextField = "TestTypeNm";
+                        ddladdtesttype.DataValueField = "TestTypeId";
+                        ddladdtesttype.DataBind();
+                        ddladdtesttype.Items.Insert(0, "Select");
+                    }
+                    else
+                    {
+                        ddladdtesttype.Items.Insert(0, "Select");
+                    }
                 }
                 else
                 {
                     ddladdtesttype.Items.Insert(0, "Select");
                 }
             }
-            else
+            finally
             {
-                ddladdtesttype.Items.Insert(0, "Select");
+                dbobj.dbManager.Dispose();
             }
         }
     }
@@ -1115,36 +1137,43 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
         if (ddledittestcategory.SelectedIndex > 0 && ddledittestcategory.SelectedValue != "Select")
         {
             ddledittesttype.Items.Clear();
-            dbobj.dbManager.Open();
-            dbobj.dbManager.CreateParameters(9);
-            dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(1, "@TestTypeId", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(2, "@TestCatID", Convert.ToInt32(ddledittestcategory.SelectedValue), ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(3, "@TestTypeNm", "temp", ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(4, "@TestTypeDescription", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(5, "@Observation", 0, ParameterDirection.Input);
-            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
-            if (dsTestType.Tables.Count != 0)
+            try
             {
-                if (dsTestType.Tables[0].Rows.Count > 0)
+                dbobj.dbManager.Open();
+                dbobj.dbManager.CreateParameters(9);
+                dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(1, "@TestTypeId", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(2, "@TestCatID", Convert.ToInt32(ddledittestcategory.SelectedValue), ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(3, "@TestTypeNm", "temp", ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(4, "@TestTypeDescription", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(5, "@Observation", 0, ParameterDirection.Input);
+                dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+                dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+                DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbTestTypeMaster");
+                if (dsTestType.Tables.Count != 0)
                 {
-                    ddledittesttype.DataSource = dsTestType.Tables[0];
-                    ddledittesttype.DataTextField = "TestTypeNm";
-                    ddledittesttype.DataValueField = "TestTypeId";
-                    ddledittesttype.DataBind();
-                    ddledittesttype.Items.Insert(0, "Select");
+                    if (dsTestType.Tables[0].Rows.Count > 0)
+                    {
+                        ddledittesttype.DataSource = dsTestType.Tables[0];
+                        ddledittesttype.DataTextField = "TestTypeNm";
+                        ddledittesttype.DataValueField = "TestTypeId";
+                        ddledittesttype.DataBind();
+                        ddledittesttype.Items.Insert(0, "Select");
+                    }
+                    else
+                    {
+                        ddledittesttype.Items.Insert(0, "Select");
+                    }
                 }
                 else
                 {
                     ddledittesttype.Items.Insert(0, "Select");
                 }
             }
-            else
+            finally
             {
-                ddledittesttype.Items.Insert(0, "Select");
+                dbobj.dbManager.Dispose();
             }
         }
     }
@@ -1168,60 +1197,67 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             dttest = (DataTable)Session["GradeTestType"];
             if (dttest.Rows.Count > 0)
             {
-                for (int k = 0; k < dttest.Rows.Count; k++)
+                try
                 {
-                    iTestTypeID = Convert.ToInt32(dttest.Rows[k]["TestTypeID"]);
-                    // Nothing is saved unless a specification ID was stored by the grid's View
-                    // command.
-                    if (Convert.ToString(ViewState["SpecID"]) != "")
+                    for (int k = 0; k < dttest.Rows.Count; k++)
                     {
-                        dbobj.dbManager.Open();
-                        dbobj.dbManager.CreateParameters(9);
-                        dbobj.dbManager.AddParameters(0, "@flag", 1, ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(2, "@SpecID", Convert.ToInt32(ViewState["SpecID"].ToString()), ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(3, "@TestTypeID", iTestTypeID, ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(5, "@GradeDescription", txteditGradeDescription.Text, ParameterDirection.Input);
-                        dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-                        dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-                        dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-                        dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbGradeMaster");
-                        if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "1")
+                        iTestTypeID = Convert.ToInt32(dttest.Rows[k]["TestTypeID"]);
+                        // Nothing is saved unless a specification ID was stored by the grid's View
+                        // command.
+                        if (Convert.ToString(ViewState["SpecID"]) != "")
                         {
-                            if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
+                            dbobj.dbManager.Open();
+                            dbobj.dbManager.CreateParameters(9);
+                            dbobj.dbManager.AddParameters(0, "@flag", 1, ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(2, "@SpecID", Convert.ToInt32(ViewState["SpecID"].ToString()), ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(3, "@TestTypeID", iTestTypeID, ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(5, "@GradeDescription", txteditGradeDescription.Text, ParameterDirection.Input);
+                            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+                            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+                            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+                            dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbGradeMaster");
+                            if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "1")
                             {
-                                newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
-                            }
-                            if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
-                            {
-                                stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
+                                if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")
+                                {
+                                    newGradeid = Convert.ToInt32(dbobj.dbManager.Parameters[7].Value.ToString().Trim());
+                                }
+                                if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
+                                {
+                                    stroperation = dbobj.dbManager.Parameters[8].Value.ToString().Trim();
+
+                                }
+                                clsFunction objFunction = new clsFunction();
+                                DateTime now = DateTime.Now;
+                                string strDate = now.ToString("MM/dd/yy HH:mm");
+                                objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate,
+                                    Convert.ToInt32(clsFunction.eActionCategory.Grade),
+                                    newGradeid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NewGradeCreated), "Received");
+                                // Rebinding inside the loop reads sortOrder on every successful
+                                // insert, so each one flips the stored sort direction.
+                                BindGradeData("", sortOrder);
+                                strScript = "Record Saved Successfully. ";
+                                strMsg = "<script language=\"javascript\">" +
+                                    "alert('" + strScript + "'); " + "</script>";
+                                ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", strMsg, false);
 
                             }
-                            clsFunction objFunction = new clsFunction();
-                            DateTime now = DateTime.Now;
-                            string strDate = now.ToString("MM/dd/yy HH:mm");
-                            objFunction.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strDate,
-                                Convert.ToInt32(clsFunction.eActionCategory.Grade),
-                                newGradeid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NewGradeCreated), "Received");
-                            // Rebinding inside the loop reads sortOrder on every successful
-                            // insert, so each one flips the stored sort direction.
-                            BindGradeData("", sortOrder);
-                            strScript = "Record Saved Successfully. ";
-                            strMsg = "<script language=\"javascript\">" +
-                                "alert('" + strScript + "'); " + "</script>";
-                            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", strMsg, false);
-
-                        }
-                        else if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "2")
-                        {
-                            pnlNewGrade.Style.Add("display", "none");
-                            strScript = "Grade Already Exist! ";
-                            strMsg = "<script language=\"javascript\">" +
-                           "alert('" + strScript + "');" + "</script>";
-                            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", strMsg, false);
+                            else if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() == "2")
+                            {
+                                pnlNewGrade.Style.Add("display", "none");
+                                strScript = "Grade Already Exist! ";
+                                strMsg = "<script language=\"javascript\">" +
+                               "alert('" + strScript + "');" + "</script>";
+                                ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", strMsg, false);
+                            }
                         }
                     }
+                }
+                finally
+                {
+                    dbobj.dbManager.Dispose();
                 }
             }
         }
@@ -1331,24 +1367,31 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
             return;
         int iCategoryID = 0;
         iCategoryID = int.Parse(gridGradeCategory.DataKeys[gvr.RowIndex].Value.ToString());
-        dbobj.dbManager.Open();
-        dbobj.dbManager.CreateParameters(9);
-        dbobj.dbManager.AddParameters(0, "@flag", 18, ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(3, "@TestTypeID", iCategoryID, ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
-        dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
-        dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
-        dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
-        DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
-        if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count > 0)
+        try
         {
-            gridGradeTesstType.DataSource = dsTestType;
-            gridGradeTesstType.DataBind();
-            gridGradeTesstType.Columns[2].Visible = false;
-            updatepnlGradeInfo.Update();
+            dbobj.dbManager.Open();
+            dbobj.dbManager.CreateParameters(9);
+            dbobj.dbManager.AddParameters(0, "@flag", 18, ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(1, "@GradeID", "0", ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(2, "@SpecID", "0", ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(3, "@TestTypeID", iCategoryID, ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(4, "@GradeCode", txteditGrade.Text, ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(5, "@GradeDescription", "", ParameterDirection.Input);
+            dbobj.dbManager.AddParameters(6, "@ResultId", "inoutparam", ParameterDirection.Output, 150);
+            dbobj.dbManager.AddParameters(7, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
+            dbobj.dbManager.AddParameters(8, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
+            DataSet dsTestType = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbGradeMaster");
+            if (dsTestType.Tables.Count != 0 && dsTestType.Tables[0].Rows.Count > 0)
+            {
+                gridGradeTesstType.DataSource = dsTestType;
+                gridGradeTesstType.DataBind();
+                gridGradeTesstType.Columns[2].Visible = false;
+                updatepnlGradeInfo.Update();
+            }
+        }
+        finally
+        {
+            dbobj.dbManager.Dispose();
         }
     }
     /// <summary>
@@ -1461,6 +1504,7 @@ public partial class MasterForms_frmGradeMaster : System.Web.UI.Page
                         if (Convert.ToString(dttest.Rows[i]["TestTypeID"]) == iTestTypeID.ToString())
                         {
                             dttest.Rows.RemoveAt(i);
+                            i--;
                             // AcceptChanges finalises the removal before the table is stored back
                             // in the session.
                             dttest.AcceptChanges();

@@ -93,6 +93,17 @@ def empty_tables():
     sql("DELETE FROM tbGradeParameter; DELETE FROM tbGradeMaster; DELETE FROM tbAuditTrail")
 
 
+def gives_connections_back(action):
+    """Whether repeating action leaves the site with no more connections to the database: one
+    that a job does not give back to the pool makes the next job open another."""
+    count = lambda: sql("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'grademaster'")
+    action()
+    opened = count()
+    for _ in range(3):
+        action()
+    return count() == opened
+
+
 def assert_audited(category, record_id, operation, comment):
     now = datetime.datetime.now().strftime("%m/%d/%y %H")
     (user, date, *rest), = audits()
@@ -125,13 +136,20 @@ def test_sort_toggles_the_direction():
     assert [row[1] for row in browser.rows("gdvGrades")] == ["A", "B", "C"]
 
 
-def test_paging():
+def test_paging_keeps_the_filter_and_the_sort():
+    grade("X", IS1786)
     for n in range(12):
         grade(f"G{n:02}")
     browser = Browser()
     assert len(browser.rows("gdvGrades")) == 11  # ten grades and the pager
+    browser.click("btnSearch", ddlSpecification=IS2062)
     browser.post("gdvGrades", __EVENTARGUMENT="Page$2")
-    assert [row[1] for row in browser.rows("gdvGrades")[:2]] == ["G10", "G11"]
+    assert [row[1] for row in browser.rows("gdvGrades")][:-1] == ["G10", "G11"]
+    for _ in range(2):  # the search has read the direction too, so the second sort goes down
+        browser.post("gdvGrades", __EVENTARGUMENT="Sort$GradeCode")
+    assert [row[1] for row in browser.rows("gdvGrades")][:-1] == ["G01", "G00"]
+    browser.post("gdvGrades", __EVENTARGUMENT="Page$1")
+    assert [row[1] for row in browser.rows("gdvGrades")][:-1] == [f"G{n:02}" for n in range(11, 1, -1)]
 
 
 def test_filter_by_specification():
@@ -146,7 +164,7 @@ def test_filter_by_specification():
 
 def test_add_grade():
     browser = Browser()
-    browser.post("ddladdtestCategory", ddladdtestCategory=CHEMICAL)
+    assert gives_connections_back(lambda: [browser.post("ddladdtestCategory", ddladdtestCategory=c) for c in (MECHANICAL, CHEMICAL)])
     assert re.findall(r'>(\w+)</option>', re.search('name="ddladdtesttype".*?</select>', browser.page, re.S).group(0)) == ["Select", "Carbon", "Manganese", "Sulphur"]
     browser.click("btnSaveGrade", ddladdSpec=IS2062, ddladdtesttype=CARBON, txtGradeCode="E250", txtGradeDesc="Structural")
     assert browser.alert() == "Record Saved Successfully."
@@ -158,8 +176,10 @@ def test_add_grade():
 def test_add_grade_that_exists_or_with_a_list_left_at_select_saves_nothing():
     grade("E250", IS2062, CARBON)
     browser = Browser()
-    browser.click("btnSaveGrade", ddladdSpec=IS2062, ddladdtesttype=CARBON, txtGradeCode="E250")
+    assert gives_connections_back(lambda: browser.click("btnSaveGrade", ddladdSpec=IS2062, ddladdtesttype=CARBON, txtGradeCode="E250"))
     assert browser.alert() == "TestType Already Exist!"
+    browser.click("btnSaveGrade", ddladdSpec=IS2062, ddladdtesttype=CARBON, txtGradeCode="E" * 51, txtGradeDesc="Structural")
+    assert browser.alert() == "Record Not Saved." and (browser.field("txtGradeCode"), browser.field("txtGradeDesc")) == ("E" * 51, "Structural")
     browser.click("btnSaveGrade", ddladdSpec="Select", ddladdtesttype=CARBON, txtGradeCode="E350")
     browser.click("btnSaveGrade", ddladdSpec=IS2062, ddladdtesttype="Select", txtGradeCode="E350")
     assert len(grades()) == 1 and audits() == []
@@ -173,7 +193,7 @@ def view(browser, code):
 def test_view_fills_the_update_form_and_the_test_type_picker():
     grade("E250", IS1786, YIELD, "Structural")
     browser = Browser()
-    view(browser, "E250")
+    assert gives_connections_back(lambda: view(browser, "E250"))
     assert [browser.field(f) for f in ("ddleditspec", "ddledittestcategory", "ddledittesttype", "txtUpdateGradeCode", "txtUpdateGradeDesc", "txteditGrade", "txteditGradeDescription")] == \
         [IS1786, MECHANICAL, YIELD, "E250", "Structural", "E250", "Structural"]
     assert browser.rows("gridGradeCategory") == [["", "Mechanical"]]
@@ -183,7 +203,7 @@ def test_update_grade():
     grade_id = grade("E250", IS2062, TENSILE)
     browser = Browser()
     view(browser, "E250")
-    browser.post("ddledittestcategory", ddledittestcategory=CHEMICAL)
+    assert gives_connections_back(lambda: [browser.post("ddledittestcategory", ddledittestcategory=c) for c in (MECHANICAL, CHEMICAL)])
     browser.click("btnUpdateGrade", ddledittesttype=MANGANESE, txtUpdateGradeDesc="Changed")
     assert browser.alert() == "Record Updated Successfully."
     assert grades() == [("E250", IS2062, MANGANESE, "Changed")]
@@ -195,8 +215,10 @@ def test_update_that_duplicates_another_grade_is_refused():
     grade("E250", IS2062, YIELD)
     browser = Browser()
     view(browser, "E250")
-    browser.click("btnUpdateGrade", ddledittesttype=YIELD)
+    assert gives_connections_back(lambda: browser.click("btnUpdateGrade", ddledittesttype=YIELD, txtUpdateGradeCode="E250"))
     assert browser.alert() == "TestType Already Exist!"
+    browser.click("btnUpdateGrade", ddledittesttype=YIELD, txtUpdateGradeCode="E" * 51, txtUpdateGradeDesc="Changed")
+    assert browser.alert() == "Record Not Updated." and (browser.field("txtUpdateGradeCode"), browser.field("txtUpdateGradeDesc")) == ("E" * 51, "Changed")
     assert [g[2] for g in grades()] == [TENSILE, YIELD] and audits() == []
 
 
@@ -229,6 +251,7 @@ def test_pick_test_types_and_untick_a_category():
     browser = Browser()
     pick(browser)
     assert browser.rows("gridSelectedTestTypes") == [["Mechanical", "Elongation"], ["Chemical", "Carbon"]]
+    assert gives_connections_back(lambda: browser.post(browser.link("Chemical")))
     category_box = re.search(r'name="(gridGradeCategory\$\w+\$chksetdefault)"[^>]*>(?:(?!</tr>).)*>Mechanical<', browser.page, re.S).group(1)
     browser.post(category_box, **{category_box: None})
     assert browser.rows("gridSelectedTestTypes") == [["Chemical", "Carbon"]]
@@ -241,6 +264,8 @@ def test_save_the_picked_test_types_under_the_viewed_grade():
     pick(browser)
     browser.click("btn_updateGrade")
     assert browser.alert() == "Record Saved Successfully."
+    assert gives_connections_back(lambda: browser.click("btn_updateGrade"))
+    assert browser.alert() == "Grade Already Exist!"
     assert grades()[2:] == [("E250", IS1786, ELONGATION, "Rebar"), ("E250", IS1786, CARBON, "Rebar")]
     assert [a[2:] for a in audits()] == [("0", grades_id, "Insert tbGradeMaster", "0", "Received")
                                          for (grades_id,) in sql("SELECT GradeID FROM tbGradeMaster ORDER BY GradeID")[2:]]
